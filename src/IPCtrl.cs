@@ -66,6 +66,7 @@ namespace IP9258
 				ios		= res.GetResponseStream();
 				reader	= new System.IO.StreamReader(ios);
 				str		= reader.ReadToEnd();
+				res.Close();
 
 				power	= ReturnParser( str );
 			}
@@ -108,6 +109,7 @@ namespace IP9258
 				ios		= res.GetResponseStream();
 				reader	= new System.IO.StreamReader(ios);
 				str		= reader.ReadToEnd();
+				res.Close();
 
 				power	= ReturnParser( str );
 
@@ -152,6 +154,7 @@ namespace IP9258
 				ios		= res.GetResponseStream();
 				reader	= new System.IO.StreamReader(ios);
 				str		= reader.ReadToEnd();
+				res.Close();
 
 				power	= ReturnParser( str );
 
@@ -196,6 +199,7 @@ namespace IP9258
 				ios		= res.GetResponseStream();
 				reader	= new System.IO.StreamReader(ios);
 				str		= reader.ReadToEnd();
+				res.Close();
 
 				power	= ReturnParser( str );
 
@@ -240,6 +244,7 @@ namespace IP9258
 				ios		= res.GetResponseStream();
 				reader	= new System.IO.StreamReader(ios);
 				str		= reader.ReadToEnd();
+				res.Close();
 
 				power	= ReturnParser( str );
 
@@ -314,6 +319,7 @@ namespace IP9258
 				ios		= res.GetResponseStream();
 				reader	= new System.IO.StreamReader(ios);
 				str		= reader.ReadToEnd();
+				res.Close();
 
 				Power2	= ReturnParser( str );
 
@@ -325,6 +331,30 @@ namespace IP9258
 			}
 
 			return	Power2;
+		}
+
+		/// <summary>
+		/// POW9258 の応答 (p61=1,p62=0,p63=1,p64=0) を解析する
+		/// </summary>
+		/// <param name="str"></param>
+		/// <returns></returns>
+		private s_Power ReturnParser( string str )
+		{
+			s_Power	power	= new s_Power();
+			int		onoff;
+
+			foreach( System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches( str, "p6([1-4])=([01])", System.Text.RegularExpressions.RegexOptions.IgnoreCase ) )
+			{
+				onoff	= int.Parse( m.Groups[2].Value );
+				switch( m.Groups[1].Value )
+				{
+					case "1":	power.P1	= onoff;	break;
+					case "2":	power.P2	= onoff;	break;
+					case "3":	power.P3	= onoff;	break;
+					case "4":	power.P4	= onoff;	break;
+				}
+			}
+			return	power;
 		}
 	}
 
