@@ -72,27 +72,24 @@ namespace IP9258Stub
 			}
 			args.TryGetValue( "cmd", out cmd );
 
-			lock( this )
+			if( !url.StartsWith( "/set.cmd?", StringComparison.OrdinalIgnoreCase ) || ( cmd != "getpower" && cmd != "setpower" ) )
 			{
-				if( !url.StartsWith( "/set.cmd?", StringComparison.OrdinalIgnoreCase ) || ( cmd != "getpower" && cmd != "setpower" ) )
+				status	= 404;
+			}
+			else	if( !args.TryGetValue( "user", out val ) || val != m_User || !args.TryGetValue( "pass", out val ) || val != m_Pass )
+			{
+				status	= 401;
+			}
+			else
+			{
+				for( int i = 0; i < 4 && cmd == "setpower"; i++ )
 				{
-					status	= 404;
-				}
-				else	if( !args.TryGetValue( "user", out val ) || val != m_User || !args.TryGetValue( "pass", out val ) || val != m_Pass )
-				{
-					status	= 401;
-				}
-				else
-				{
-					for( int i = 0; i < 4 && cmd == "setpower"; i++ )
+					if( args.TryGetValue( "p6" + ( i + 1 ), out val ) && ( val == "0" || val == "1" ) )
 					{
-						if( args.TryGetValue( "p6" + ( i + 1 ), out val ) && ( val == "0" || val == "1" ) )
-						{
-							Outlets[i]	= int.Parse( val );
-						}
+						Outlets[i]	= int.Parse( val );
 					}
-					body	= "<html>p61=" + Outlets[0] + ",p62=" + Outlets[1] + ",p63=" + Outlets[2] + ",p64=" + Outlets[3] + "</html>";
 				}
+				body	= "<html>p61=" + Outlets[0] + ",p62=" + Outlets[1] + ",p63=" + Outlets[2] + ",p64=" + Outlets[3] + "</html>";
 			}
 
 			Console.WriteLine( status + " " + cmd + " " + body );
