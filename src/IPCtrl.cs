@@ -426,6 +426,10 @@ namespace IP9258
 			catch( Exception e00 )
 			{
 				err		= e00;
+				if( fileStream != null )
+				{
+					fileStream.Close();
+				}
 
 				MP.m_IPAddress	= "192.168.100.0";
 				MP.m_IPPort		= "80";
