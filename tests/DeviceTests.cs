@@ -65,7 +65,11 @@ namespace IP9258.Tests
 		{
 			stub.Outlets	= new[] { 0, 1, 1, 0 };
 			s_Power	p	= new s_Power { P1 = 1, P2 = 0, P3 = 2, P4 = -1 };
-			Assert.Equal( new[] { 1, 0, 1, 0 }, States( ipctrl.WritePort( p ) ) );
+			//続けて何度呼んでも接続が尽きない
+			for( int i = 0; i < 3; i++ )
+			{
+				Assert.Equal( new[] { 1, 0, 1, 0 }, States( ipctrl.WritePort( p ) ) );
+			}
 			Assert.Equal( new[] { 1, 0, 1, 0 }, stub.Outlets );
 		}
 
