@@ -501,9 +501,7 @@ namespace IP9258
 			}
 			get
 			{
-				string	a;
-				a	= MP.m_IPAddress;
-				return	a;
+				return	MP.m_IPAddress;
 			}
 		}
 
@@ -515,9 +513,7 @@ namespace IP9258
 			}
 			get
 			{
-				string	a;
-				a	= MP.m_IPPort;
-				return	a;
+				return	MP.m_IPPort;
 			}
 		}
 		public	string	UserID
@@ -528,9 +524,7 @@ namespace IP9258
 			}
 			get
 			{
-				string	a;
-				a	= MP.m_UserID;
-				return	a;
+				return	MP.m_UserID;
 			}
 		}
 		public	string	Password
@@ -541,9 +535,7 @@ namespace IP9258
 			}
 			get
 			{
-				string	a;
-				a	= MP.m_Password;
-				return	a;
+				return	MP.m_Password;
 			}
 		}
 		public	string	Port1
@@ -554,9 +546,7 @@ namespace IP9258
 			}
 			get
 			{
-				string	a;
-				a	= MP.m_Port1;
-				return	a;
+				return	MP.m_Port1;
 			}
 		}
 		public	string	Port2
@@ -567,9 +557,7 @@ namespace IP9258
 			}
 			get
 			{
-				string	a;
-				a	= MP.m_Port2;
-				return	a;
+				return	MP.m_Port2;
 			}
 		}
 		public	string	Port3
@@ -580,9 +568,7 @@ namespace IP9258
 			}
 			get
 			{
-				string	a;
-				a	= MP.m_Port3;
-				return	a;
+				return	MP.m_Port3;
 			}
 		}
 
@@ -594,9 +580,7 @@ namespace IP9258
 			}
 			get
 			{
-				string	a;
-				a	= MP.m_Port4;
-				return	a;
+				return	MP.m_Port4;
 			}
 		}
 
