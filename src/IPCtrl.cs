@@ -406,7 +406,6 @@ namespace IP9258
 			app_name			= null;
 			serializer			= null;
 			fileStream			= null;
-			Exception err		= null;
 
 			try
 			{
@@ -423,9 +422,8 @@ namespace IP9258
 				MP	= serializer.Deserialize(fileStream) as MyProfile;
 				fileStream.Close();
 			}
-			catch( Exception e00 )
+			catch( Exception )
 			{
-				err		= e00;
 				if( fileStream != null )
 				{
 					fileStream.Close();
@@ -441,7 +439,6 @@ namespace IP9258
 				MP.m_Port3		= "<未設定>";
 				MP.m_Port4		= "<未設定>";
 
-				string	s_err		= err.Message;
 				return false;
 			}
 			return true;
@@ -466,7 +463,6 @@ namespace IP9258
 			app_name			= null;
 			serializer			= null;
 			fileStream			= null;
-			Exception err		= null;
 
 			try
 			{
@@ -484,10 +480,8 @@ namespace IP9258
 				serializer.Serialize(fileStream, MP);
 				fileStream.Close();
 			}
-			catch( Exception e00 )
+			catch( Exception )
 			{
-				err		= e00;
-				string	s_err		= err.Message;
 				return false;
 			}
 			return true;
