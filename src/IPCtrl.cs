@@ -57,7 +57,6 @@ namespace IP9258
 			System.IO.StreamReader	reader	= null;
 			string 					str		= null;
 			s_Power	power	= null;
-			Exception err = null;
 
 			try
 			{
@@ -72,8 +71,7 @@ namespace IP9258
 			}
 			catch( Exception e00 )
 			{
-				err = e00;
-				throw err;
+				throw e00;
 			}
 			return power;
 		}
@@ -93,7 +91,6 @@ namespace IP9258
 			System.IO.StreamReader	reader	= null;
 			string 					str		= null;
 			s_Power	power	= null;
-			Exception err = null;
 
 			try
 			{
@@ -116,8 +113,7 @@ namespace IP9258
 			}
 			catch( Exception e00 )
 			{
-				err = e00;
-				throw err;
+				throw e00;
 			}
 
 			return power.P1;
@@ -138,7 +134,6 @@ namespace IP9258
 			System.IO.StreamReader	reader	= null;
 			string 					str		= null;
 			s_Power	power	= null;
-			Exception err = null;
 
 			try
 			{
@@ -161,8 +156,7 @@ namespace IP9258
 			}
 			catch( Exception e00 )
 			{
-				err = e00;
-				throw err;
+				throw e00;
 			}
 
 			return power.P2;
@@ -183,7 +177,6 @@ namespace IP9258
 			System.IO.StreamReader	reader	= null;
 			string 					str		= null;
 			s_Power	power	= null;
-			Exception err = null;
 
 			try
 			{
@@ -206,8 +199,7 @@ namespace IP9258
 			}
 			catch( Exception e00 )
 			{
-				err = e00;
-				throw err;
+				throw e00;
 			}
 
 			return power.P3;
@@ -228,7 +220,6 @@ namespace IP9258
 			System.IO.StreamReader	reader	= null;
 			string 					str		= null;
 			s_Power	power	= null;
-			Exception err = null;
 
 			try
 			{
@@ -251,8 +242,7 @@ namespace IP9258
 			}
 			catch( Exception e00 )
 			{
-				err = e00;
-				throw err;
+				throw e00;
 			}
 
 			return power.P4;
@@ -272,7 +262,6 @@ namespace IP9258
 			System.IO.StreamReader	reader	= null;
 			string 					str		= null;
 			string					cmd;
-			Exception err = null;
 			s_Power	Power2;
 
 			try
@@ -326,8 +315,7 @@ namespace IP9258
 			}
 			catch( Exception e00 )
 			{
-				err = e00;
-				throw err;
+				throw e00;
 			}
 
 			return	Power2;
